@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Endgame : MonoBehaviour
+{
+    void Update()
+    {
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        Debug.Log("End Game");
+    }
+}
