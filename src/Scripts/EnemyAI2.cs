@@ -20,7 +20,6 @@ public class EnemyAI2 : MonoBehaviour
     Vector3 investigateSpot;
     public float heightMultiplier;
     public CharacterController cc;
-    Transform temp;
 
     void Start()
     {
@@ -82,7 +81,7 @@ public class EnemyAI2 : MonoBehaviour
             Debug.Log(hit1.collider.gameObject.tag);
             if(hit1.collider.gameObject.tag == "Player")
             {
-                temp = hit1.collider.gameObject.transform;
+                target = hit1.collider.gameObject;
             }
             else
             {
@@ -90,8 +89,8 @@ public class EnemyAI2 : MonoBehaviour
             }
         }
         agent.speed = chaseSpeed;
-        this.transform.LookAt(temp.transform.position);
-        agent.SetDestination(temp.transform.position);
+        this.transform.LookAt(target.transform.position);
+        agent.SetDestination(target.transform.position);
     }
     void Investigate()
     {
