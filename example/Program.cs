@@ -50,7 +50,7 @@ class Bite : MonoBehaviour
 {
     void OnTriggerEnter(Collider other)
     {
-        PlayerState.hurt();
+        if (other.tag == "Player") PlayerState.hurt();
     }
 }
 

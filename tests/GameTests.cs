@@ -49,6 +49,9 @@ public class GameTests
     {
         var player = Player(0, 0, 2);
         Control(player);
+        Input.axes["Horizontal"] = 1;
+        Run(11);
+        Assert.Equal(16, player.position.x, 3);
         Input.axes["Vertical"] = 1;
         Run(11);
         Assert.Equal(16, player.position.z, 3);

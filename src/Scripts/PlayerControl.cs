@@ -37,7 +37,7 @@ public class PlayerControl : MonoBehaviour
         RotationControl();
         if (rb.velocity.y < 0)
         {
-            rb.velocity += Vector3.up * Physics.gravity.y * fallDownFactor * Time.fixedDeltaTime;
+            rb.velocity += Vector3.up * Physics.gravity.y * fallDownFactor * Time.deltaTime;
         }
     }
 
@@ -50,7 +50,7 @@ public class PlayerControl : MonoBehaviour
         
         cam.transform.Rotate(rotCam);
 
-        
+        rotCam = rotPlayer = Vector3.zero;
     }
 
     void MoveControl()
@@ -91,6 +91,7 @@ public class PlayerControl : MonoBehaviour
         {
             PlayerState.walkHeartBeat(0);
             moveY = Vector3.zero;
+            speed = 80f;
         }
 
         moveDirection = (moveX + moveY) * Time.fixedDeltaTime * speed;
@@ -101,9 +102,9 @@ public class PlayerControl : MonoBehaviour
         float rotX = Input.GetAxisRaw("Mouse X");
         float rotY = Input.GetAxisRaw("Mouse Y");
 
-        rotCam = new Vector3(-rotY, 0, 0) * rotationSensitive;
+        rotCam += new Vector3(-rotY, 0, 0) * rotationSensitive;
 
-        rotPlayer = new Vector3(0, rotX, 0) * rotationSensitive;
+        rotPlayer += new Vector3(0, rotX, 0) * rotationSensitive;
     }
 
 }
