@@ -1,4 +1,4 @@
-// The start: does the scene's part. Lays out one level and plays it on the engine's stand-in, on
+// Does the scene's part: lays out one level and plays it on the engine's stand-in, on
 // input lines: FRAMES HORIZONTAL VERTICAL MOUSEX MOUSEY [KEY]
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The jobs of ../shared/jobs.md, played on the engine's stand-in, one at a time from an empty scene.
+// The scripts' work, played on the engine's stand-in, one at a time from an empty scene.
 using System;
 using System.IO;
 using System.Linq;
