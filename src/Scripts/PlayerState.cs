@@ -43,7 +43,7 @@ public class PlayerState : MonoBehaviour
 
             count++;
 
-            if (heartBeat > 140) heartBeat = 140;
+            if (heartBeat > heartBeatLimit) heartBeat = heartBeatLimit;
         }
     }
 
